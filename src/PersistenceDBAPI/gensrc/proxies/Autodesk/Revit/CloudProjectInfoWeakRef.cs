@@ -1,0 +1,79 @@
+using System;
+
+namespace Autodesk.Revit
+{
+  internal class CloudProjectInfoWeakRef : global::System.IDisposable
+  {
+    private unsafe global::Autodesk.Revit.CloudProjectInfoHandle* m_weakPtr;
+    internal unsafe CloudProjectInfoWeakRef() => this.m_weakPtr = null;
+
+    internal unsafe void assign(global::Autodesk.Revit.CloudProjectInfo* pObject)
+    {
+      this.deleteWeakPointer();
+      global::Autodesk.Revit.CloudProjectInfoHandle* target = (global::Autodesk.Revit.CloudProjectInfoHandle*) global::Module.new_(8UL);
+      bool flag = false;
+      global::Autodesk.Revit.CloudProjectInfoHandle* weakPtr;
+      try
+      {
+        if (target != null)
+        {
+          global::ReferenceableClass* referenceable = pObject != null ? global::Module.toReferenceable((global::ReferenceableClass*) pObject) : null;
+          global::Module.constructProxyLink((global::ProxyLink*) target, referenceable);
+          weakPtr = target;
+        }
+        else
+          weakPtr = null;
+        flag = true;
+      }
+      finally
+      {
+        if (!flag)
+          global::Module.delete_((void*) target, 8UL);
+      }
+      this.m_weakPtr = weakPtr;
+    }
+
+    internal unsafe global::Autodesk.Revit.CloudProjectInfo* getValidPtr()
+    {
+      global::Module.validateManagedInstance((void *) this.m_weakPtr);
+      global::Autodesk.Revit.CloudProjectInfo* proxyLinkClient = (global::Autodesk.Revit.CloudProjectInfo*) global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr);
+      global::Module.validateNativeInstance((void*) proxyLinkClient);
+      GC.KeepAlive((object) this);
+      return proxyLinkClient;
+    }
+
+    private unsafe void deleteWeakPointer()
+    {
+      try
+      {
+        global::Autodesk.Revit.CloudProjectInfoHandle* m_weakPtr = this.m_weakPtr;
+        if (m_weakPtr == null)
+          return;
+        void* pObject = global::Module.deleteWeakPointer(m_weakPtr, 1U);
+      }
+      finally
+      {
+        this.m_weakPtr = null;
+      }
+    }
+
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    {
+      if (bA_Disposing)
+      {
+        this.deleteWeakPointer();
+      }
+      else
+      {
+        this.deleteWeakPointer();
+      }
+    }
+
+    public void Dispose()
+    {
+      this.Dispose(true);
+      GC.SuppressFinalize((object) this);
+      GC.KeepAlive((object) this);
+    }
+  }
+}

@@ -1,0 +1,103 @@
+using System;
+using Autodesk.Revit;
+using global::Autodesk.Revit.Proxy;
+using global::Autodesk.Revit.Proxy.DB.ExternalService;
+
+namespace Autodesk.Revit.Proxy
+{
+  internal class CloudProjectInfoProxy : 
+    global::Autodesk.Revit.Proxy.DB.ExternalService.IExternalDataBase,
+    global::System.IDisposable
+  {
+    protected readonly global::Autodesk.Revit.CloudProjectInfoWeakRef m_wpRefObject;
+    protected unsafe global::Autodesk.Revit.CloudProjectInfo* m_pOwnedObject;
+
+    private void DisposeManaged()
+    {
+      this.ReleaseUnmanagedResources(true);
+      GC.SuppressFinalize((object) this);
+    }
+
+    internal virtual unsafe void ReleaseUnmanagedResources(
+      [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+    {
+      global::Autodesk.Revit.CloudProjectInfo* pOwnedObject = this.m_pOwnedObject;
+      if (pOwnedObject == null)
+        return;
+      if (disposing)
+      {
+        global::Autodesk.Revit.CloudProjectInfo* objPtr = pOwnedObject;
+        global::Module.DeleteObjectAsCloudProjectInfo_OptionalSingle(objPtr);
+        global::Module.delete_((void*) objPtr, 80UL);
+      }
+      else if (global::Module.get_g_hospiceOfDiscardedObjects() != null)
+      {
+        global::DiscardedObjectsHospice* hospiceOfDiscardedObjects = global::Module.GetHospiceOfDiscardedObjects(global::Module.get_g_hospiceOfDiscardedObjects());
+        global::Autodesk.Revit.CloudProjectInfo* native = this.m_pOwnedObject;
+        global::Module.AddCloudProjectInfoOptionalSingleDiscardedObject(hospiceOfDiscardedObjects, native);
+      }
+      else if (global::Module.get_g_isApplicationTerminating())
+      {
+        global::Autodesk.Revit.CloudProjectInfo* objPtr = this.m_pOwnedObject;
+        if (objPtr != null)
+        {
+          global::Module.DeleteObjectAsCloudProjectInfo_OptionalSingle(objPtr);
+          global::Module.delete_((void*) objPtr, 80UL);
+        }
+      }
+      this.m_pOwnedObject = null;
+    }
+
+    public unsafe bool IsValidObject
+    {
+      [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] get
+      {
+        bool flag = (IntPtr) this.m_pOwnedObject != IntPtr.Zero || this.m_wpRefObject.isValid();
+        GC.KeepAlive((object) this);
+        return flag;
+      }
+    }
+
+    protected unsafe global::Autodesk.Revit.CloudProjectInfo* getValidObject()
+    {
+      global::Autodesk.Revit.CloudProjectInfo* proxyLinkClient;
+      global::Autodesk.Revit.CloudProjectInfo* pOwnedObject = this.m_pOwnedObject;
+      if (pOwnedObject == null)
+        proxyLinkClient = this.m_wpRefObject.getValidPtr();
+      else
+        proxyLinkClient = pOwnedObject;
+      if (proxyLinkClient == null)
+        throw new global::Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new global::Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APICloudProjectInfoProxy.cpp", 303U, "Autodesk::Revit::Proxy::CloudProjectInfoProxy::getValidObject"), "Cannot access disposed object of type CloudProjectInfo.");
+      GC.KeepAlive((object) this);
+      return proxyLinkClient;
+    }
+
+    internal unsafe global::Autodesk.Revit.CloudProjectInfo* getNativeObjectAsCloudProjectInfo() => this.getValidObject();
+
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    {
+      if (bA_Disposing)
+      {
+        try
+        {
+          this.DisposeManaged();
+        }
+        finally
+        {
+          ((global::System.IDisposable) this.m_wpRefObject).Dispose();
+        }
+      }
+      else
+      {
+        this.ReleaseUnmanagedResources(bA_Disposing);
+      }
+    }
+
+    public void Dispose()
+    {
+      this.Dispose(true);
+      GC.SuppressFinalize((object) this);
+      GC.KeepAlive((object) this);
+    }
+  }
+}

@@ -1,0 +1,51 @@
+using System;
+using global::Autodesk.Revit.Proxy.DB.Common;
+using global::Autodesk.Revit.Proxy.DB.ExtensibleStorage;
+using global::Autodesk.Revit.Proxy.DB.ExternalService;
+using global::Autodesk.Revit.Proxy.DB.SplitFileIO;
+using global::Autodesk.Revit.Proxy.Services.HttpService;
+
+namespace Autodesk.Revit.Proxy.DB
+{
+  internal class ICloudModelUIServerNativeWrapper :
+    global::Autodesk.Revit.Proxy.DB.ExternalService.IExternalServerNativeWrapper,
+    global::Autodesk.Revit.Proxy.DB.ICloudModelUIServerBase
+  {
+    private void DisposeManaged()
+    {
+      this.ReleaseUnmanagedResources(true);
+      GC.SuppressFinalize((object) this);
+    }
+
+    protected virtual void ReleaseUnmanagedResources(
+      [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+    {
+    }
+
+    protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    {
+      if (bA_Disposing)
+      {
+        try
+        {
+          this.DisposeManaged();
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      else
+      {
+        try
+        {
+          this.ReleaseUnmanagedResources(bA_Disposing);
+        }
+        finally
+        {
+          base.Dispose(false);
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,166 @@
+using System;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.Base;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.ExceptionsBridging;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy.DB.ExternalService;
+using Autodesk.Revit.Proxy.SafeCallBridging;
+namespace Autodesk.Revit.Proxy.DB
+{
+/// <summary>
+/// Context utility for filtering workset based on worksetKind.
+/// </summary>
+internal partial class WorksetFilterProxy : IDisposable
+{
+	protected readonly WorksetFilterRef   m_wpRefObject;
+	unsafe protected WorksetFilter*   m_pOwnedObject;
+
+	#region IDisposable Members
+
+	private void Dispose_0()
+	{
+		ReleaseUnmanagedResources(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	private void Dispose_1()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+	#endregion
+
+
+	#region Accessors
+	public unsafe bool IsValidObject
+	{
+		[return: MarshalAs(UnmanagedType.U1)]
+		get
+		{
+			bool vCondOp;
+			if (m_pOwnedObject != null)	{
+				vCondOp = true;
+			}     else {
+				vCondOp = m_wpRefObject.isValid(   );
+			}
+			GC.KeepAlive(this);
+			return vCondOp;
+		}
+	}
+	#endregion
+
+	#region Helper Methods
+
+	unsafe protected  WorksetFilter* getValidObject()
+	{
+		WorksetFilter*   pObject1;
+		WorksetFilter*   pObject = m_pOwnedObject;
+		if (pObject != null)	{
+			pObject1 = pObject;
+		}     else {
+			pObject1 = m_wpRefObject.getValidPtr();
+		}
+		if (pObject1 == null)	{
+			string param1 = "Cannot access disposed object of type WorksetFilter.";
+			throw new InvalidObjectExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 633, "Autodesk::Revit::Proxy::DB::WorksetFilterProxy::getValidObject")
+				, param1);
+		}
+		GC.KeepAlive(this);
+		return pObject1;
+	}
+	#endregion
+
+	unsafe internal  WorksetFilter* getNativeObjectAsWorksetFilter()
+	{
+		return ( getValidObject()  );
+	}
+
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)   {
+			try   {
+				Dispose_0();
+			}
+			finally   {
+				((IDisposable)m_wpRefObject).Dispose();
+			}
+		}  else   {
+			Dispose_1();
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+		System.GC.KeepAlive(this);
+	}
+}
+/// <summary>
+/// Filters worksets by their kind.
+/// </summary>
+internal class WorksetKindFilterProxy : WorksetFilterProxy
+{
+	unsafe internal WorksetKindFilterProxy(   WorksetKindFilter* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+		: base(   (WorksetFilter*)@object, owned  )
+	{
+	}
+
+	unsafe internal WorksetKindFilterProxy(   WorksetKindFilter* @object)
+		: base(   (WorksetFilter*)@object  )
+	{
+	}
+
+	unsafe internal WorksetKindFilterProxy(   WorksetKindProxy worksetKind, [MarshalAs(UnmanagedType.U1)] bool inverted)
+		: base(   (WorksetFilter*)Module1.lse(   worksetKind, inverted  ), true  )
+	{
+	}
+
+	unsafe internal WorksetKindFilterProxy(   WorksetKindProxy worksetKind)
+		: base(   (WorksetFilter*)Module1.lse(   worksetKind  ), true  )
+	{
+	}
+
+	#region IDisposable Members
+
+	private void Dispose_0()
+	{
+		ReleaseUnmanagedResources(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	private void Dispose_1()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+
+
+	internal new virtual void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+
+	}
+
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)   {
+			try   {
+				Dispose_0();
+			}
+			finally   {
+				base.Dispose(true);
+			}
+		}  else   {
+			try   {
+				Dispose_1();
+			}
+			finally   {
+				base.Dispose(false);
+			}
+		}
+	}
+
+	#endregion
+}
+}

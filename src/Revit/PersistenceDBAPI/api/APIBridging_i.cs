@@ -1,0 +1,108 @@
+using System;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.Base;
+using Autodesk.Revit.Proxy.ExceptionsBridging;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.DB.ExternalService;
+namespace Autodesk.Revit.Proxy.DB
+{
+/// <summary>
+/// Represents a type of ForgeSchemaClosure.
+/// </summary>
+internal class ForgeSchemaClosureProxy : IDisposable
+{
+	unsafe protected ForgeSchemaClosure*   m_pOwnedObject;
+
+	unsafe internal ForgeSchemaClosureProxy(   string typeId, string schema, System.Collections.Generic.IDictionary<string, string> dependencies, System.Collections.Generic.IList<string> bindings, string groupTypeId, [MarshalAs(UnmanagedType.U1)] bool isInstance, [MarshalAs(UnmanagedType.U1)] bool isHidden)
+	{
+		m_pOwnedObject =   Module1.lsg(   typeId, schema, dependencies, bindings, groupTypeId, isInstance, isHidden  );
+		GC.KeepAlive(this);
+	}
+
+	#region IDisposable Members
+
+	private void Dispose_0()
+	{
+		ReleaseUnmanagedResources(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	private void Dispose_1()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+
+
+	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+
+		ForgeSchemaClosure*    pObject1, pObject2;
+
+		ForgeSchemaClosure*    pObject = m_pOwnedObject;
+		if (pObject != null)   {
+			if (disposing)   {
+				pObject2 = pObject;
+				Module1.nkd(   pObject2  );
+				Module1.delete(   pObject2, 48  );
+			}  else  if (   Module1.nqi() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				ForgeSchemaClosure*   pObject4 = m_pOwnedObject;
+				Module1.lzv(   pObject3, pObject4  );
+			}  else  if (  Module1.nqh()  )   {
+				pObject1 = m_pOwnedObject;
+				if (   pObject1 != null  )   {
+					Module1.nkd(   pObject1  );
+					Module1.delete(   pObject1, 48  );
+				}
+			}
+			m_pOwnedObject = null;
+		}
+	}
+
+
+	#region Helper Methods
+
+	unsafe protected  ForgeSchemaClosure* getValidObject()
+	{
+		ForgeSchemaClosure* pObject = m_pOwnedObject;
+		if (pObject == null)	{
+			string param1 = "Cannot access disposed object of type ForgeSchemaClosure.";
+			throw new InvalidObjectExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIForgeSchemaClosureProxy.cpp", 221, "Autodesk::Revit::Proxy::DB::ForgeSchemaClosureProxy::getValidObject")
+				, param1);
+		}
+		return (ForgeSchemaClosure*)pObject;
+	}
+	#endregion
+
+	#endregion
+
+	unsafe internal  ForgeSchemaClosure* getNativeObjectAsForgeSchemaClosure()
+	{
+		return ( getValidObject()  );
+	}
+
+	#region IDisposable Members
+
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)   {
+			ReleaseUnmanagedResources(true);
+			System.GC.SuppressFinalize(this);
+		}  else   {
+			ReleaseUnmanagedResources(false);
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+		System.GC.KeepAlive(this);
+	}
+	#endregion
+
+}
+}

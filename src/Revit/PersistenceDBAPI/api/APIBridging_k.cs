@@ -1,0 +1,115 @@
+using System;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.Base;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.ExceptionsBridging;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy.DB.ExternalService;
+using Autodesk.Revit.Proxy.SafeCallBridging;
+namespace Autodesk.Revit.Proxy.DB
+{
+/// <summary>
+/// Represents a type of ParameterSelectionResult.
+/// </summary>
+internal class ParameterSelectionResultProxy : IDisposable
+{
+	unsafe protected ParameterSelectionResult*   m_pOwnedObject;
+
+	unsafe internal ParameterSelectionResultProxy(   System.Collections.Generic.IList<ForgeSchemaClosureProxy> closureArr)
+	{
+		m_pOwnedObject =   Module1.lvm(   closureArr  );
+		GC.KeepAlive(this);
+	}
+
+	unsafe internal ParameterSelectionResultProxy()
+	{
+		m_pOwnedObject =   Module1.lvm();
+		GC.KeepAlive(this);
+	}
+
+	#region IDisposable Members
+
+	private void Dispose_0()
+	{
+		ReleaseUnmanagedResources(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	private void Dispose_1()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+
+
+	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+
+		ParameterSelectionResult*    pObject1, pObject2;
+
+		ParameterSelectionResult*    pObject = m_pOwnedObject;
+		if (pObject != null)   {
+			if (disposing)   {
+				pObject2 = pObject;
+				Module1.nkj(   pObject2  );
+				Module1.delete(   pObject2, 16  );
+			}  else  if (   Module1.nqi() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				ParameterSelectionResult*   pObject4 = m_pOwnedObject;
+				Module1.maq(   pObject3, pObject4  );
+			}  else  if (  Module1.nqh()  )   {
+				pObject1 = m_pOwnedObject;
+				if (   pObject1 != null  )   {
+					Module1.nkj(   pObject1  );
+					Module1.delete(   pObject1, 16  );
+				}
+			}
+			m_pOwnedObject = null;
+		}
+	}
+
+
+	#region Helper Methods
+
+	unsafe protected  ParameterSelectionResult* getValidObject()
+	{
+		ParameterSelectionResult* pObject = m_pOwnedObject;
+		if (pObject == null)	{
+			string param1 = "Cannot access disposed object of type ParameterSelectionResult.";
+			throw new InvalidObjectExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIIExternalParameterServerProxy.cpp", 119, "Autodesk::Revit::Proxy::DB::ParameterSelectionResultProxy::getValidObject")
+				, param1);
+		}
+		return (ParameterSelectionResult*)pObject;
+	}
+	#endregion
+
+	#endregion
+
+	unsafe internal  ParameterSelectionResult* getNativeObjectAsParameterSelectionResult()
+	{
+		return ( getValidObject()  );
+	}
+
+	#region IDisposable Members
+
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)   {
+			ReleaseUnmanagedResources(true);
+			System.GC.SuppressFinalize(this);
+		}  else   {
+			ReleaseUnmanagedResources(false);
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+		System.GC.KeepAlive(this);
+	}
+	#endregion
+
+}
+}

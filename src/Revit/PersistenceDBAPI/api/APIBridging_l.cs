@@ -1,0 +1,75 @@
+using System;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.Base;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.ExceptionsBridging;
+using Autodesk.Revit.Proxy.Exceptions;
+using Autodesk.Revit.Proxy.SafeCallBridging;
+using Autodesk.Revit.Proxy.DB.ExternalService;
+namespace Autodesk.Revit.Proxy.DB
+{
+/// <summary>
+/// Creation mechanism for the IExternalParameterServerBridge class.
+/// </summary>
+internal class IExternalParameterServerBridgeCreator : InterfaceBridgeCreator
+{
+	private static IExternalParameterServerBridgeCreator s_bridgeCreator;
+
+	public static void create()
+	{
+		s_bridgeCreator = new IExternalParameterServerBridgeCreator(   );
+	}
+
+	private IExternalParameterServerBridgeCreator()
+	{
+		MapOfBridgeCreators.add(   typeof(IExternalParameterServerBase), this  );
+	}
+}
+/// <summary>
+/// Bridges between unmanaged IExternalServer implemented in Revit and managed corresponding interface.
+/// </summary>
+internal class IExternalParameterServerNativeWrapper : IExternalServerNativeWrapper, IExternalParameterServerBase
+{
+	#region IDisposable Members
+
+	private void Dispose_0()
+	{
+		ReleaseUnmanagedResources(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	private void Dispose_1()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+
+
+	protected    virtual void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+
+	}
+
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)   {
+			try   {
+				Dispose_0();
+			}
+			finally   {
+				base.Dispose(true);
+			}
+		}  else   {
+			try   {
+				Dispose_1();
+			}
+			finally   {
+				base.Dispose(false);
+			}
+		}
+	}
+
+	#endregion
+
+}
+}

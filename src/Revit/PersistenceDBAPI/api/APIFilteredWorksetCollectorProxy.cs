@@ -1,0 +1,228 @@
+using System;
+using System.Runtime.InteropServices;
+using Autodesk.Revit;
+using Autodesk.Revit.Proxy.Base;
+using Autodesk.Revit.Proxy.DB;
+using Autodesk.Revit.Proxy.ExceptionsBridging;
+using Autodesk.Revit.Proxy.Exceptions;
+namespace Autodesk.Revit.Proxy.DB
+{
+/// <summary>
+/// Represents an iterator of the collector.
+/// </summary>
+internal class FilteredWorksetIteratorProxy : IDisposable
+{
+	unsafe protected FilteredWorksetIterator* m_pOwnedObject;
+
+	unsafe internal FilteredWorksetIteratorProxy(   FilteredWorksetIterator* @object)
+	{
+		m_pOwnedObject = @object;
+		if (@object == null)   {
+			string argName = "object";
+			throw new ArgumentNullExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 159, "Autodesk::Revit::Proxy::DB::FilteredWorksetIteratorProxy::FilteredWorksetIteratorProxy")
+				, argName);
+		}
+	}
+
+	#region IDisposable Members
+
+	private void Dispose_0()
+	{
+		ReleaseUnmanagedResources(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	private void Dispose_1()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+
+
+	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+
+		FilteredWorksetIterator*    pObject1, pObject2;
+
+		FilteredWorksetIterator*    pObject = m_pOwnedObject;
+		if (pObject != null)   {
+			if (disposing)   {
+				pObject2 = pObject;
+				Module1.nka(pObject2);
+				Module1.delete(   pObject2, 16  );
+			}  else  if (   Module1.nqi() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				FilteredWorksetIterator*   pObject4 = m_pOwnedObject;
+				Module1.lzj(   pObject3, pObject4  );
+			}  else  if (  Module1.nqh()  )   {
+				pObject1 = m_pOwnedObject;
+				if (   pObject1 != null  )   {
+					Module1.nka(   pObject1  );
+					Module1.delete(   pObject1, 16  );
+				}
+			}
+			m_pOwnedObject = null;
+		}
+	}
+
+
+	#region Helper Methods
+
+	unsafe protected  FilteredWorksetIterator* getValidObject()
+	{
+		FilteredWorksetIterator* pObject = m_pOwnedObject;
+		if (pObject == null)	{
+			string param1 = "Cannot access disposed object of type FilteredWorksetIterator.";
+			throw new InvalidObjectExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 268, "Autodesk::Revit::Proxy::DB::FilteredWorksetIteratorProxy::getValidObject")
+				, param1);
+		}
+		return (FilteredWorksetIterator*)pObject;
+	}
+	#endregion
+
+	#endregion
+
+	unsafe internal  FilteredWorksetIterator* getNativeObjectAsFilteredWorksetIterator()
+	{
+		return ( getValidObject()  );
+	}
+
+	#region IDisposable Members
+
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)   {
+			ReleaseUnmanagedResources(true);
+			System.GC.SuppressFinalize(this);
+		}  else   {
+			ReleaseUnmanagedResources(false);
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+		System.GC.KeepAlive(this);
+	}
+	#endregion
+
+}
+/// <summary>
+/// Represents a collector of worksets.
+/// </summary>
+internal class FilteredWorksetCollectorProxy : IDisposable
+{
+	protected readonly FilteredWorksetCollectorRef   m_wpRefObject;
+	unsafe protected FilteredWorksetCollector*   m_pOwnedObject;
+
+	#region IDisposable Members
+
+	private void Dispose_0()
+	{
+		ReleaseUnmanagedResources(true);
+		System.GC.SuppressFinalize(this);
+	}
+
+	private void Dispose_1()
+	{
+		ReleaseUnmanagedResources(false);
+	}
+
+
+	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+
+		FilteredWorksetCollector*    pObject1, pObject2;
+
+		FilteredWorksetCollector*    pObject = m_pOwnedObject;
+		if (pObject != null)   {
+			if (disposing)   {
+				pObject2 = pObject;
+				Module1.noz(   pObject2  );
+				Module1.delete(   pObject2, 56  );
+			}  else  if (   Module1.nqi() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				FilteredWorksetCollector*   pObject4 = m_pOwnedObject;
+				Module1.lzl(   pObject3, pObject4  );
+			}  else  if (  Module1.nqh()  )   {
+				pObject1 = m_pOwnedObject;
+				if (   pObject1 != null  )   {
+					Module1.noz(   pObject1  );
+					Module1.delete(   pObject1, 56  );
+				}
+			}
+			m_pOwnedObject = null;
+		}
+	}
+	#endregion
+
+
+	#region Accessors
+	public unsafe bool IsValidObject
+	{
+		[return: MarshalAs(UnmanagedType.U1)]
+		get
+		{
+			bool vCondOp;
+			if (m_pOwnedObject != null)	{
+				vCondOp = true;
+			}     else {
+				vCondOp = m_wpRefObject.isValid(   );
+			}
+			GC.KeepAlive(this);
+			return vCondOp;
+		}
+	}
+	#endregion
+
+	#region Helper Methods
+
+	unsafe protected  FilteredWorksetCollector* getValidObject()
+	{
+		FilteredWorksetCollector*   pObject1;
+		FilteredWorksetCollector*   pObject = m_pOwnedObject;
+		if (pObject != null)	{
+			pObject1 = pObject;
+		}     else {
+			pObject1 = m_wpRefObject.getValidPtr();
+		}
+		if (pObject1 == null)	{
+			string param1 = "Cannot access disposed object of type FilteredWorksetCollector.";
+			throw new InvalidObjectExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 515, "Autodesk::Revit::Proxy::DB::FilteredWorksetCollectorProxy::getValidObject")
+				, param1);
+		}
+		GC.KeepAlive(this);
+		return pObject1;
+	}
+	#endregion
+
+	unsafe internal  FilteredWorksetCollector* getNativeObjectAsFilteredWorksetCollector()
+	{
+		return ( getValidObject()  );
+	}
+
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)   {
+			try   {
+				Dispose_0();
+			}
+			finally   {
+				((IDisposable)m_wpRefObject).Dispose();
+			}
+		}  else   {
+			Dispose_1();
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+		System.GC.KeepAlive(this);
+	}
+}
+}
