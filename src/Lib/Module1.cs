@@ -478,7 +478,7 @@ internal partial class Module1
 		StringArrayNativeToManaged(nativeObj, ref managedObj, tag);
 	}
 
-	internal static unsafe void CloudProjectInfoToManaged(CloudProjectInfo* nativeObj, ref Autodesk.Revit.Proxy.CloudProjectInfoProxy managedObj)
+	internal static unsafe void CloudProjectInfoToManaged(Autodesk.Revit.CloudProjectInfo* nativeObj, ref Autodesk.Revit.Proxy.CloudProjectInfoProxy managedObj)
 	{
 		if (nativeObj == null)
 			managedObj = null;
@@ -523,7 +523,7 @@ internal partial class Module1
 		ExternalServiceIdManagedToNative(managedObj, nativeObj, convParam);
 	}
 
-	internal static unsafe void CloudProjectInfoToNative(ref Autodesk.Revit.Proxy.CloudProjectInfoProxy managedObj, CloudProjectInfo** nativeObj, ManagedProxyToNativeParameter convParam)
+	internal static unsafe void CloudProjectInfoToNative(ref Autodesk.Revit.Proxy.CloudProjectInfoProxy managedObj, Autodesk.Revit.CloudProjectInfo** nativeObj, ManagedProxyToNativeParameter convParam)
 	{
 		CloudProjectInfoManagedToNative(managedObj, nativeObj, convParam);
 	}

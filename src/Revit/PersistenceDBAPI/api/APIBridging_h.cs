@@ -17,6 +17,32 @@ internal partial class WorksetFilterProxy : IDisposable
 	protected readonly WorksetFilterRef   m_wpRefObject;
 	unsafe protected WorksetFilter*   m_pOwnedObject;
 
+	unsafe internal WorksetFilterProxy(   WorksetFilter* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new WorksetFilterRef(   );
+		if (@object == null)   {
+			string argName = "object";
+			throw new ArgumentNullExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 560, "Autodesk::Revit::Proxy::DB::WorksetFilterProxy::WorksetFilterProxy")
+				, argName);
+		}
+		if (owned)   {
+			m_pOwnedObject = @object;
+		}  else   {
+			m_wpRefObject.assign(   @object  );
+		}
+	}
+
+	unsafe internal WorksetFilterProxy(   WorksetFilter* @object)
+		: this(   @object, false  )
+	{
+	}
+
+	~WorksetFilterProxy()
+	{
+		Dispose(false);
+	}
+
 	#region IDisposable Members
 
 	private void Dispose_0()
@@ -28,6 +54,33 @@ internal partial class WorksetFilterProxy : IDisposable
 	private void Dispose_1()
 	{
 		ReleaseUnmanagedResources(false);
+	}
+
+
+	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+
+		WorksetFilter*    pObject1, pObject2;
+
+		WorksetFilter*    pObject = m_pOwnedObject;
+		if (pObject != null)   {
+			if (disposing)   {
+				pObject2 = pObject;
+				Module.DeleteObjectAsWorksetFilter(   pObject2  );
+				Module.delete_(   pObject2, 16  );
+			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				WorksetFilter*   pObject4 = m_pOwnedObject;
+				Module.AddDiscardedObject(   pObject3, pObject4  );
+			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
+				pObject1 = m_pOwnedObject;
+				if (   pObject1 != null  )   {
+					Module.DeleteObjectAsWorksetFilter(   pObject1  );
+					Module.delete_(   pObject1, 16  );
+				}
+			}
+			m_pOwnedObject = null;
+		}
 	}
 	#endregion
 
@@ -114,12 +167,12 @@ internal class WorksetKindFilterProxy : WorksetFilterProxy
 	}
 
 	unsafe internal WorksetKindFilterProxy(   WorksetKindProxy worksetKind, [MarshalAs(UnmanagedType.U1)] bool inverted)
-		: base(   (WorksetFilter*)Module1.lse(   worksetKind, inverted  ), true  )
+		: base(   (WorksetFilter*)Module.createOwnedWorksetKindFilter(   worksetKind, inverted  ), true  )
 	{
 	}
 
 	unsafe internal WorksetKindFilterProxy(   WorksetKindProxy worksetKind)
-		: base(   (WorksetFilter*)Module1.lse(   worksetKind  ), true  )
+		: base(   (WorksetFilter*)Module.createOwnedWorksetKindFilter(   worksetKind  ), true  )
 	{
 	}
 

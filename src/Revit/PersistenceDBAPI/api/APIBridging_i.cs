@@ -17,8 +17,13 @@ internal class ForgeSchemaClosureProxy : IDisposable
 
 	unsafe internal ForgeSchemaClosureProxy(   string typeId, string schema, System.Collections.Generic.IDictionary<string, string> dependencies, System.Collections.Generic.IList<string> bindings, string groupTypeId, [MarshalAs(UnmanagedType.U1)] bool isInstance, [MarshalAs(UnmanagedType.U1)] bool isHidden)
 	{
-		m_pOwnedObject =   Module1.lsg(   typeId, schema, dependencies, bindings, groupTypeId, isInstance, isHidden  );
+		m_pOwnedObject =   Module.createOwnedForgeSchemaClosure(   typeId, schema, dependencies, bindings, groupTypeId, isInstance, isHidden  );
 		GC.KeepAlive(this);
+	}
+
+	~ForgeSchemaClosureProxy()
+	{
+		Dispose(false);
 	}
 
 	#region IDisposable Members
@@ -44,17 +49,17 @@ internal class ForgeSchemaClosureProxy : IDisposable
 		if (pObject != null)   {
 			if (disposing)   {
 				pObject2 = pObject;
-				Module1.nkd(   pObject2  );
-				Module1.delete(   pObject2, 48  );
-			}  else  if (   Module1.nqi() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				Module.DeleteObjectAsForgeSchemaClosure(   pObject2  );
+				Module.delete_(   pObject2, 48  );
+			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
 				ForgeSchemaClosure*   pObject4 = m_pOwnedObject;
-				Module1.lzv(   pObject3, pObject4  );
-			}  else  if (  Module1.nqh()  )   {
+				Module.AddDiscardedObject(   pObject3, pObject4  );
+			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
 				pObject1 = m_pOwnedObject;
 				if (   pObject1 != null  )   {
-					Module1.nkd(   pObject1  );
-					Module1.delete(   pObject1, 48  );
+					Module.DeleteObjectAsForgeSchemaClosure(   pObject1  );
+					Module.delete_(   pObject1, 48  );
 				}
 			}
 			m_pOwnedObject = null;

@@ -18,14 +18,30 @@ internal class ParameterSelectionResultProxy : IDisposable
 
 	unsafe internal ParameterSelectionResultProxy(   System.Collections.Generic.IList<ForgeSchemaClosureProxy> closureArr)
 	{
-		m_pOwnedObject =   Module1.lvm(   closureArr  );
+		m_pOwnedObject =   Module.createOwnedParameterSelectionResult(   closureArr  );
 		GC.KeepAlive(this);
 	}
 
 	unsafe internal ParameterSelectionResultProxy()
 	{
-		m_pOwnedObject =   Module1.lvm();
+		m_pOwnedObject =   Module.createOwnedParameterSelectionResult();
 		GC.KeepAlive(this);
+	}
+
+	unsafe internal ParameterSelectionResultProxy(   ParameterSelectionResult* @object)
+	{
+		m_pOwnedObject = @object;
+		if (@object == null)   {
+			string argName = "object";
+			throw new ArgumentNullExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIIExternalParameterServerProxy.cpp", 34, "Autodesk::Revit::Proxy::DB::ParameterSelectionResultProxy::ParameterSelectionResultProxy")
+				, argName);
+		}
+	}
+
+	~ParameterSelectionResultProxy()
+	{
+		Dispose(false);
 	}
 
 	#region IDisposable Members
@@ -51,17 +67,17 @@ internal class ParameterSelectionResultProxy : IDisposable
 		if (pObject != null)   {
 			if (disposing)   {
 				pObject2 = pObject;
-				Module1.nkj(   pObject2  );
-				Module1.delete(   pObject2, 16  );
-			}  else  if (   Module1.nqi() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				Module.DeleteObjectAsParameterSelectionResult(   pObject2  );
+				Module.delete_(   pObject2, 16  );
+			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
 				ParameterSelectionResult*   pObject4 = m_pOwnedObject;
-				Module1.maq(   pObject3, pObject4  );
-			}  else  if (  Module1.nqh()  )   {
+				Module.AddDiscardedObject(   pObject3, pObject4  );
+			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
 				pObject1 = m_pOwnedObject;
 				if (   pObject1 != null  )   {
-					Module1.nkj(   pObject1  );
-					Module1.delete(   pObject1, 16  );
+					Module.DeleteObjectAsParameterSelectionResult(   pObject1  );
+					Module.delete_(   pObject1, 16  );
 				}
 			}
 			m_pOwnedObject = null;

@@ -25,6 +25,11 @@ internal class FilteredWorksetIteratorProxy : IDisposable
 		}
 	}
 
+	~FilteredWorksetIteratorProxy()
+	{
+		Dispose(false);
+	}
+
 	#region IDisposable Members
 
 	private void Dispose_0()
@@ -48,17 +53,17 @@ internal class FilteredWorksetIteratorProxy : IDisposable
 		if (pObject != null)   {
 			if (disposing)   {
 				pObject2 = pObject;
-				Module1.nka(pObject2);
-				Module1.delete(   pObject2, 16  );
-			}  else  if (   Module1.nqi() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				Module.DeleteObjectAsFilteredWorksetIterator(pObject2);
+				Module.delete_(   pObject2, 16  );
+			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
 				FilteredWorksetIterator*   pObject4 = m_pOwnedObject;
-				Module1.lzj(   pObject3, pObject4  );
-			}  else  if (  Module1.nqh()  )   {
+				Module.AddDiscardedObject(   pObject3, pObject4  );
+			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
 				pObject1 = m_pOwnedObject;
 				if (   pObject1 != null  )   {
-					Module1.nka(   pObject1  );
-					Module1.delete(   pObject1, 16  );
+					Module.DeleteObjectAsFilteredWorksetIterator(   pObject1  );
+					Module.delete_(   pObject1, 16  );
 				}
 			}
 			m_pOwnedObject = null;
@@ -117,6 +122,27 @@ internal class FilteredWorksetCollectorProxy : IDisposable
 	protected readonly FilteredWorksetCollectorRef   m_wpRefObject;
 	unsafe protected FilteredWorksetCollector*   m_pOwnedObject;
 
+	unsafe internal FilteredWorksetCollectorProxy(   FilteredWorksetCollector* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new FilteredWorksetCollectorRef(   );
+		if (@object == null)   {
+			string argName = "object";
+			throw new ArgumentNullExceptionProxy(
+				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 405, "Autodesk::Revit::Proxy::DB::FilteredWorksetCollectorProxy::FilteredWorksetCollectorProxy")
+				, argName);
+		}
+		if (owned)   {
+			m_pOwnedObject = @object;
+		}  else   {
+			m_wpRefObject.assign(   @object  );
+		}
+	}
+
+	~FilteredWorksetCollectorProxy()
+	{
+		Dispose(false);
+	}
+
 	#region IDisposable Members
 
 	private void Dispose_0()
@@ -140,17 +166,17 @@ internal class FilteredWorksetCollectorProxy : IDisposable
 		if (pObject != null)   {
 			if (disposing)   {
 				pObject2 = pObject;
-				Module1.noz(   pObject2  );
-				Module1.delete(   pObject2, 56  );
-			}  else  if (   Module1.nqi() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module1.njk(   Module1.nqi()  );
+				Module.DeleteObjectAsFilteredWorksetCollector(   pObject2  );
+				Module.delete_(   pObject2, 56  );
+			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
+				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
 				FilteredWorksetCollector*   pObject4 = m_pOwnedObject;
-				Module1.lzl(   pObject3, pObject4  );
-			}  else  if (  Module1.nqh()  )   {
+				Module.AddDiscardedObject(   pObject3, pObject4  );
+			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
 				pObject1 = m_pOwnedObject;
 				if (   pObject1 != null  )   {
-					Module1.noz(   pObject1  );
-					Module1.delete(   pObject1, 56  );
+					Module.DeleteObjectAsFilteredWorksetCollector(   pObject1  );
+					Module.delete_(   pObject1, 56  );
 				}
 			}
 			m_pOwnedObject = null;

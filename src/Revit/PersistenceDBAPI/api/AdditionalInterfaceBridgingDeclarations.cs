@@ -23,6 +23,24 @@ internal class ProjectParameterAccessProxy : IDisposable
 	/// </summary>
 	protected unsafe ProjectParameterAccess* m_pOwnedObject;
 
+	unsafe internal ProjectParameterAccessProxy(   ProjectParameterAccess* @object, [MarshalAs(UnmanagedType.U1)] bool owned)
+	{
+		m_wpRefObject = new ProjectParameterAccessRef();
+		if (@object == null)    {
+			throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIProjectParameterAccessProxy.cpp", 34, "Autodesk::Revit::Proxy::DB::ProjectParameterAccessProxy::ProjectParameterAccessProxy"), "object");
+		}
+		if (owned)    {
+			m_pOwnedObject = @object;
+		}    else    {
+			m_wpRefObject.assign(@object);
+		}
+	}
+
+	~ProjectParameterAccessProxy()
+	{
+		Dispose(false);
+	}
+
 	#region IDisposable Members
 
 	private void Dispose_0()
@@ -41,16 +59,16 @@ internal class ProjectParameterAccessProxy : IDisposable
 		if (m_pOwnedObject != null)    {
 			if (disposing)    {
 				var n = m_pOwnedObject;
-				Module1.nkp(   n  );
-				Module1.delete(n,56);
-			}    else    if (   Module1.nqi() != null  )    {
-				var pObject3 =   Module1.njk(   Module1.nqi()  );
-				Module1.mbw(pObject3,m_pOwnedObject);
-			}    else    if (  Module1.nqh()  )    {
+				Module.DeleteObjectAsProjectParameterAccess(   n  );
+				Module.delete_(n,56);
+			}    else    if (   Module.get_g_hospiceOfDiscardedObjects() != null  )    {
+				var pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(pObject3,m_pOwnedObject);
+			}    else    if (  Module.get_g_isApplicationTerminating()  )    {
 				if (m_pOwnedObject != null)    {
 					var n = m_pOwnedObject;
-					Module1.nkp(   n  );
-					Module1.delete(n,56);
+					Module.DeleteObjectAsProjectParameterAccess(   n  );
+					Module.delete_(n,56);
 				}
 			}
 			m_pOwnedObject = null;
@@ -140,14 +158,19 @@ internal class ParameterDownloadOptionsProxy : IDisposable
 
 	unsafe internal ParameterDownloadOptionsProxy(   System.Collections.Generic.ISet<ElementIdProxy> categories, [MarshalAs(UnmanagedType.U1)] bool isInstance, [MarshalAs(UnmanagedType.U1)] bool visible, ForgeTypeIdProxy groupTypeId)
 	{
-		m_pOwnedObject =   Module1.lyb(   categories, isInstance, visible, groupTypeId  );
+		m_pOwnedObject =   Module.createOwnedParameterDownloadOptions(   categories, isInstance, visible, groupTypeId  );
 		GC.KeepAlive(this);
 	}
 
 	unsafe internal ParameterDownloadOptionsProxy()
 	{
-		m_pOwnedObject =   Module1.lyb();
+		m_pOwnedObject =   Module.createOwnedParameterDownloadOptions();
 		GC.KeepAlive(this);
+	}
+
+	~ParameterDownloadOptionsProxy()
+	{
+		Dispose(false);
 	}
 
 	#region IDisposable Members
@@ -169,16 +192,16 @@ internal class ParameterDownloadOptionsProxy : IDisposable
 		if (m_pOwnedObject != null)    {
 			if (disposing)    {
 				var n = m_pOwnedObject;
-				Module1.nkm(   n  );
-				Module1.delete(n,24);
-			}    else    if (   Module1.nqi() != null  )    {
-				var pObject3 =   Module1.njk(   Module1.nqi()  );
-				Module1.mbm(pObject3,m_pOwnedObject);
-			}    else    if (  Module1.nqh()  )    {
+				Module.DeleteObjectAsParameterDownloadOptions(   n  );
+				Module.delete_(n,24);
+			}    else    if (   Module.get_g_hospiceOfDiscardedObjects() != null  )    {
+				var pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(pObject3,m_pOwnedObject);
+			}    else    if (  Module.get_g_isApplicationTerminating()  )    {
 				if (m_pOwnedObject != null)    {
 					var n = m_pOwnedObject;
-					Module1.nkm(   n  );
-					Module1.delete(n,24);
+					Module.DeleteObjectAsParameterDownloadOptions(   n  );
+					Module.delete_(n,24);
 				}
 			}
 			m_pOwnedObject = null;

@@ -18,6 +18,11 @@ internal class FilteredWorksetCollectorRef : IDisposable
 		m_weakPtr = null;
 	}
 
+	~FilteredWorksetCollectorRef()
+	{
+		Dispose(false);
+	}
+
 	#region IDisposable Members
 
 	private void Dispose_0()
@@ -41,17 +46,17 @@ internal class FilteredWorksetCollectorRef : IDisposable
 	unsafe internal void assign(   FilteredWorksetCollector* pObject)
 	{
 		deleteWeakPointer();
-		WeakPointerLink* pLinkProxy = (WeakPointerLink*)Module1.@new(   8  );
+		WeakPointerLink* pLinkProxy = (WeakPointerLink*)Module.new_(   8  );
 		bool bDeleteMemory = false;
 		try   {
 			if (pLinkProxy != null)   {
 				ReferenceableClass*   pObject1;
 				if (pObject != null)   {
-					pObject1 =   Module1.nlb(   (ReferenceableClass*)pObject  );
+					pObject1 =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
 				}  else  {
 					pObject1 = null;
 				}
-				Module1.nlc(   (ProxyLink*)pLinkProxy, pObject1  );
+				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pObject1  );
 				m_weakPtr = (WeakPointerLink*)pLinkProxy;
 				bDeleteMemory = true;
 			}  else  {
@@ -61,7 +66,7 @@ internal class FilteredWorksetCollectorRef : IDisposable
 		}
 		finally   {
 			if (!bDeleteMemory)   {
-				Module1.delete(   pLinkProxy, 8  );
+				Module.delete_(   pLinkProxy, 8  );
 			}
 		}
 	}
@@ -73,16 +78,27 @@ internal class FilteredWorksetCollectorRef : IDisposable
 	/// Otherwise, returns pointer to owning object.</returns>
 	unsafe internal FilteredWorksetCollector* getValidPtr()
 	{
-		Module1.validateManagedInstance(   m_weakPtr  );
+		Module.validateManagedInstance(   m_weakPtr  );
 
 		// we dereference weak pointer before validation of native instance to catch the case when
 		// link instance points to managed object destructed before finalization of any unmanaged object referencing it.
-		FilteredWorksetCollector* pReferenceableClass = (FilteredWorksetCollector*)Module1.nkw(   (ProxyLink*)m_weakPtr  );
+		FilteredWorksetCollector* pReferenceableClass = (FilteredWorksetCollector*)Module.getProxyLinkClient(   (ProxyLink*)m_weakPtr  );
 
-		Module1.validateNativeInstance(pReferenceableClass);
+		Module.validateNativeInstance(pReferenceableClass);
 
 		GC.KeepAlive(this);
 		return pReferenceableClass;
+	}
+
+	/// <summary>
+	/// Checks whether the owning object is still alive.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	unsafe internal bool isValid()
+	{
+		bool bValid = m_weakPtr != null && Module.getProxyLinkClient(   (ProxyLink*)m_weakPtr  ) != null;
+		GC.KeepAlive(this);
+		return bValid;
 	}
 
 	unsafe private    void deleteWeakPointer()
@@ -90,7 +106,7 @@ internal class FilteredWorksetCollectorRef : IDisposable
 		try   {
 			WeakPointerLink* pWeakPtr = m_weakPtr;
 			if (pWeakPtr != null)   {
-				Module1.mjk(   pWeakPtr, 1  );
+				Module.deleteWeakPointer(   pWeakPtr, 1  );
 			}
 		}
 		finally   {
@@ -123,6 +139,16 @@ internal class WorksetFilterRef : IDisposable
 {
 	unsafe private WorksetFilterLink*   m_weakPtr;        ///< Weak pointer to the linking proxy object
 
+	unsafe internal WorksetFilterRef()
+	{
+		m_weakPtr = null;
+	}
+
+	~WorksetFilterRef()
+	{
+		Dispose(false);
+	}
+
 	#region IDisposable Members
 
 	private void Dispose_0()
@@ -137,12 +163,71 @@ internal class WorksetFilterRef : IDisposable
 
 	#endregion
 
+	/// <summary>
+	/// Atomically assigns a new value to a weak pointer for specified owning object.
+	/// </summary>
+	/// <param name="pObject">The pointer to owning object.</param>
+	unsafe internal void assign(   WorksetFilter* pObject)
+	{
+		deleteWeakPointer();
+		WorksetFilterLink* pLinkProxy = (WorksetFilterLink*)Module.new_(   8  );
+		bool bDeleteMemory = false;
+		try   {
+			if (pLinkProxy != null)   {
+				ReferenceableClass*   pObject1;
+				if (pObject != null)   {
+					pObject1 =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
+				}  else  {
+					pObject1 = null;
+				}
+				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pObject1  );
+				m_weakPtr = pLinkProxy;
+			}  else  {
+				m_weakPtr = null;
+			}
+			bDeleteMemory = true;
+		}
+		finally   {
+			if (!bDeleteMemory)   {
+				Module.delete_(   pLinkProxy, 8  );
+			}
+		}
+	}
+
+	/// <summary>
+	/// Provides access to the owning object.
+	/// </summary>
+	/// <returns>If owning object has been destroyed, throws an exception.
+	/// Otherwise, returns pointer to owning object.</returns>
+	unsafe internal WorksetFilter* getValidPtr()
+	{
+		Module.validateManagedInstance(   m_weakPtr  );
+
+		WorksetFilter* pReferenceableClass = (WorksetFilter*)Module.getProxyLinkClient(   (ProxyLink*)m_weakPtr  );
+
+		Module.validateNativeInstance(pReferenceableClass);
+
+		GC.KeepAlive(this);
+		return pReferenceableClass;
+	}
+
+	/// <summary>
+	/// Checks whether the owning object is still alive.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	unsafe internal bool isValid()
+	{
+		bool bValid = m_weakPtr != null && Module.getProxyLinkClient(   (ProxyLink*)m_weakPtr  ) != null;
+		GC.KeepAlive(this);
+		return bValid;
+	}
+
 	unsafe private    void deleteWeakPointer()
 	{
 		try   {
 			WorksetFilterLink* pWeakPtr = m_weakPtr;
 			if (pWeakPtr != null)   {
-				Module1.mjj(   pWeakPtr, 1  );
+				Module.deleteWeakPointer(   pWeakPtr, 1  );
 			}
 		}
 		finally   {
@@ -175,6 +260,16 @@ internal class ProjectParameterAccessRef : IDisposable
 {
 	unsafe private ProjectParameterLink*   m_weakPtr;        ///< Weak pointer to the linking proxy object
 
+	unsafe internal ProjectParameterAccessRef()
+	{
+		m_weakPtr = null;
+	}
+
+	~ProjectParameterAccessRef()
+	{
+		Dispose(false);
+	}
+
 	#region IDisposable Members
 
 	private void Dispose_0()
@@ -190,20 +285,62 @@ internal class ProjectParameterAccessRef : IDisposable
 	#endregion
 
 	/// <summary>
+	/// Atomically assigns a new value to a weak pointer for specified owning object.
+	/// </summary>
+	/// <param name="pObject">The pointer to owning object.</param>
+	unsafe internal void assign(   ProjectParameterAccess* pObject)
+	{
+		deleteWeakPointer();
+		ProjectParameterLink* pLinkProxy = (ProjectParameterLink*)Module.new_(   8  );
+		bool bDeleteMemory = false;
+		try   {
+			if (pLinkProxy != null)   {
+				ReferenceableClass*   pObject1;
+				if (pObject != null)   {
+					pObject1 =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
+				}  else  {
+					pObject1 = null;
+				}
+				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pObject1  );
+				m_weakPtr = pLinkProxy;
+			}  else  {
+				m_weakPtr = null;
+			}
+			bDeleteMemory = true;
+		}
+		finally   {
+			if (!bDeleteMemory)   {
+				Module.delete_(   pLinkProxy, 8  );
+			}
+		}
+	}
+
+	/// <summary>
 	/// Provides access to the owning object.
 	/// </summary>
 	/// <returns>If owning object has been destroyed, throws an exception.
 	/// Otherwise, returns pointer to owning object.</returns>
 	unsafe internal ProjectParameterAccess* getValidPtr()
 	{
-		Module1.validateManagedInstance(   m_weakPtr  );
+		Module.validateManagedInstance(   m_weakPtr  );
 
-		ProjectParameterAccess* pReferenceableClass = (ProjectParameterAccess*)Module1.nkw(   (ProxyLink*)m_weakPtr  );
+		ProjectParameterAccess* pReferenceableClass = (ProjectParameterAccess*)Module.getProxyLinkClient(   (ProxyLink*)m_weakPtr  );
 
-		Module1.validateNativeInstance(pReferenceableClass);
+		Module.validateNativeInstance(pReferenceableClass);
 
 		GC.KeepAlive(this);
 		return pReferenceableClass;
+	}
+
+	/// <summary>
+	/// Checks whether the owning object is still alive.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	unsafe internal bool isValid()
+	{
+		bool bValid = m_weakPtr != null && Module.getProxyLinkClient(   (ProxyLink*)m_weakPtr  ) != null;
+		GC.KeepAlive(this);
+		return bValid;
 	}
 
 	unsafe private    void deleteWeakPointer()
@@ -211,7 +348,7 @@ internal class ProjectParameterAccessRef : IDisposable
 		try   {
 			ProjectParameterLink* pWeakPtr = m_weakPtr;
 			if (pWeakPtr != null)   {
-				Module1.mji(   pWeakPtr, 1  );
+				Module.deleteWeakPointer(   pWeakPtr, 1  );
 			}
 		}
 		finally   {

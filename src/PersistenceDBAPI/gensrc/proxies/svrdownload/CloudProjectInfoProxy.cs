@@ -12,6 +12,17 @@ namespace Autodesk.Revit.Proxy
     protected readonly global::Autodesk.Revit.CloudProjectInfoWeakRef m_wpRefObject;
     protected unsafe global::Autodesk.Revit.CloudProjectInfo* m_pOwnedObject;
 
+    internal unsafe CloudProjectInfoProxy(global::Autodesk.Revit.CloudProjectInfo* @object, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool owned)
+    {
+      this.m_wpRefObject = new global::Autodesk.Revit.CloudProjectInfoWeakRef();
+      if (@object == null)
+        throw new global::Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new global::Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APICloudProjectInfoProxy.cpp", 34U, "Autodesk::Revit::Proxy::CloudProjectInfoProxy::CloudProjectInfoProxy"), "object");
+      if (owned)
+        this.m_pOwnedObject = @object;
+      else
+        this.m_wpRefObject.assign(@object);
+    }
+
     private void DisposeManaged()
     {
       this.ReleaseUnmanagedResources(true);
@@ -73,6 +84,8 @@ namespace Autodesk.Revit.Proxy
     }
 
     internal unsafe global::Autodesk.Revit.CloudProjectInfo* getNativeObjectAsCloudProjectInfo() => this.getValidObject();
+
+    ~CloudProjectInfoProxy() => this.Dispose(false);
 
     protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
     {

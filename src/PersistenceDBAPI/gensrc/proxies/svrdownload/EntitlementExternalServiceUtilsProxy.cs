@@ -71,6 +71,8 @@ namespace Autodesk.Revit.Proxy.DB
 
     internal unsafe global::EntitlementExternalServiceUtils* getNativeObjectAsEntitlementExternalServiceUtils() => this.getValidObject();
 
+    ~EntitlementExternalServiceUtilsProxy() => this.Dispose(false);
+
     protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
     {
       if (bA_Disposing)

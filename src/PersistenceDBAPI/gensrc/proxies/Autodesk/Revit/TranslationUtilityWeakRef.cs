@@ -15,6 +15,13 @@ namespace Autodesk.Revit
       return proxyLinkClient;
     }
 
+    internal unsafe bool isValid()
+    {
+      bool flag = this.m_weakPtr != null && global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr) != null;
+      GC.KeepAlive((object) this);
+      return flag;
+    }
+
     private unsafe void deleteWeakPointer()
     {
       try
@@ -29,6 +36,8 @@ namespace Autodesk.Revit
         this.m_weakPtr = null;
       }
     }
+
+    ~TranslationUtilityWeakRef() => this.Dispose(false);
 
     protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
     {
@@ -119,6 +128,8 @@ namespace Autodesk.Revit.Proxy.DB
     }
 
     internal unsafe global::TranslationUtility* getNativeObjectAsTranslationUtility() => this.getValidObject();
+
+    ~TranslationUtilityProxy() => this.Dispose(false);
 
     protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
     {
