@@ -42,6 +42,7 @@ internal partial class Module1
 		}
 		char* chars = (char*)Module.new_((ulong)(managedObj.Length + 1) * sizeof(char));
 		managedObj.AsSpan().CopyTo(new Span<char>(chars, managedObj.Length));
+		chars[managedObj.Length] = '\0';
 		Module.DeleteObjectAsAString(nativeObj);
 		nativeObj->m_chars = chars;
 	}
