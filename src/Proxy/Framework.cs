@@ -138,7 +138,7 @@ internal class IExternalServerNativeWrapper : IDisposable
 	/// <summary>The native server this wrapper stands for; not owned.</summary>
 	unsafe internal void* m_pNativeServer;
 
-	protected    virtual unsafe void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual unsafe void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 		m_pNativeServer = null;
 	}

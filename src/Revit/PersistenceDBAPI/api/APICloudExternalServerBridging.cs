@@ -33,13 +33,13 @@ internal class ICloudExternalServerNativeWrapper : IExternalServerNativeWrapper,
 {
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -50,18 +50,18 @@ internal class ICloudExternalServerNativeWrapper : IExternalServerNativeWrapper,
 
 	}
 
-	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			try   {
-				Dispose_0();
+				DisposeManaged();
 			}
 			finally   {
 				base.Dispose(true);
 			}
 		}  else   {
 			try   {
-				Dispose_1();
+				DisposeFromFinalizer();
 			}
 			finally   {
 				base.Dispose(false);

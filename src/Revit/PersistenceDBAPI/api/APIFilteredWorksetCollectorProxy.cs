@@ -32,13 +32,13 @@ internal class FilteredWorksetIteratorProxy : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -95,9 +95,9 @@ internal class FilteredWorksetIteratorProxy : IDisposable
 
 	#region IDisposable Members
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			ReleaseUnmanagedResources(true);
 			System.GC.SuppressFinalize(this);
 		}  else   {
@@ -145,13 +145,13 @@ internal class FilteredWorksetCollectorProxy : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -230,17 +230,17 @@ internal class FilteredWorksetCollectorProxy : IDisposable
 		return ( getValidObject()  );
 	}
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			try   {
-				Dispose_0();
+				DisposeManaged();
 			}
 			finally   {
 				((IDisposable)m_wpRefObject).Dispose();
 			}
 		}  else   {
-			Dispose_1();
+			DisposeFromFinalizer();
 		}
 	}
 

@@ -28,13 +28,13 @@ internal class ForgeSchemaClosureProxy : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -91,9 +91,9 @@ internal class ForgeSchemaClosureProxy : IDisposable
 
 	#region IDisposable Members
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			ReleaseUnmanagedResources(true);
 			System.GC.SuppressFinalize(this);
 		}  else   {

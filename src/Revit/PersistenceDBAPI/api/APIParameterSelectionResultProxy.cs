@@ -46,13 +46,13 @@ internal class ParameterSelectionResultProxy : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -109,9 +109,9 @@ internal class ParameterSelectionResultProxy : IDisposable
 
 	#region IDisposable Members
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			ReleaseUnmanagedResources(true);
 			System.GC.SuppressFinalize(this);
 		}  else   {

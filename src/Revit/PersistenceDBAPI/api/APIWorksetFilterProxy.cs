@@ -45,13 +45,13 @@ internal partial class WorksetFilterProxy : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -130,17 +130,17 @@ internal partial class WorksetFilterProxy : IDisposable
 		return ( getValidObject()  );
 	}
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			try   {
-				Dispose_0();
+				DisposeManaged();
 			}
 			finally   {
 				((IDisposable)m_wpRefObject).Dispose();
 			}
 		}  else   {
-			Dispose_1();
+			DisposeFromFinalizer();
 		}
 	}
 
@@ -178,13 +178,13 @@ internal class WorksetKindFilterProxy : WorksetFilterProxy
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -195,18 +195,18 @@ internal class WorksetKindFilterProxy : WorksetFilterProxy
 
 	}
 
-	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			try   {
-				Dispose_0();
+				DisposeManaged();
 			}
 			finally   {
 				base.Dispose(true);
 			}
 		}  else   {
 			try   {
-				Dispose_1();
+				DisposeFromFinalizer();
 			}
 			finally   {
 				base.Dispose(false);

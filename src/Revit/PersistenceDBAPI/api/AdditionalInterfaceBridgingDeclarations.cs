@@ -43,13 +43,13 @@ internal class ProjectParameterAccessProxy : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -123,17 +123,17 @@ internal class ProjectParameterAccessProxy : IDisposable
 
 	#endregion
 
-	protected    virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)    {
+		if (disposing)    {
 			try    {
-				Dispose_0();
+				DisposeManaged();
 			}
 			finally    {
 				((IDisposable)m_wpRefObject).Dispose();
 			}
 		}    else    {
-			Dispose_1();
+			DisposeFromFinalizer();
 		}
 	}
 
@@ -175,13 +175,13 @@ internal class ParameterDownloadOptionsProxy : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		ReleaseUnmanagedResources(true);
 		System.GC.SuppressFinalize(this);
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		ReleaseUnmanagedResources(false);
 	}
@@ -224,9 +224,9 @@ internal class ParameterDownloadOptionsProxy : IDisposable
 		return (getValidObject());
 	}
 
-	protected    virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)    {
+		if (disposing)    {
 			ReleaseUnmanagedResources(true);
 			System.GC.SuppressFinalize(this);
 		}    else    {

@@ -25,12 +25,12 @@ internal class FilteredWorksetCollectorRef : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		deleteWeakPointer();
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		deleteWeakPointer();
 	}
@@ -115,9 +115,9 @@ internal class FilteredWorksetCollectorRef : IDisposable
 	}
 
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			deleteWeakPointer();
 		}  else   {
 			deleteWeakPointer();
@@ -151,12 +151,12 @@ internal class WorksetFilterRef : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		deleteWeakPointer();
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		deleteWeakPointer();
 	}
@@ -236,9 +236,9 @@ internal class WorksetFilterRef : IDisposable
 	}
 
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			deleteWeakPointer();
 		}  else   {
 			deleteWeakPointer();
@@ -272,12 +272,12 @@ internal class ProjectParameterAccessRef : IDisposable
 
 	#region IDisposable Members
 
-	private void Dispose_0()
+	private void DisposeManaged()
 	{
 		deleteWeakPointer();
 	}
 
-	private void Dispose_1()
+	private void DisposeFromFinalizer()
 	{
 		deleteWeakPointer();
 	}
@@ -357,9 +357,9 @@ internal class ProjectParameterAccessRef : IDisposable
 	}
 
 
-	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected    virtual void Dispose(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)   {
+		if (disposing)   {
 			deleteWeakPointer();
 		}  else   {
 			deleteWeakPointer();

@@ -66,9 +66,9 @@ namespace Autodesk.Revit
 
     ~CloudProjectInfoWeakRef() => this.Dispose(false);
 
-    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (bA_Disposing)
+      if (disposing)
       {
         this.deleteWeakPointer();
       }

@@ -39,9 +39,9 @@ namespace Autodesk.Revit
 
     ~TranslationUtilityWeakRef() => this.Dispose(false);
 
-    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (bA_Disposing)
+      if (disposing)
       {
         this.deleteWeakPointer();
       }
@@ -131,9 +131,9 @@ namespace Autodesk.Revit.Proxy.DB
 
     ~TranslationUtilityProxy() => this.Dispose(false);
 
-    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (bA_Disposing)
+      if (disposing)
       {
         try
         {
@@ -146,7 +146,7 @@ namespace Autodesk.Revit.Proxy.DB
       }
       else
       {
-        this.ReleaseUnmanagedResources(bA_Disposing);
+        this.ReleaseUnmanagedResources(disposing);
       }
     }
 

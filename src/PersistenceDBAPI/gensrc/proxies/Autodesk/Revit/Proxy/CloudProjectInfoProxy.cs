@@ -87,9 +87,9 @@ namespace Autodesk.Revit.Proxy
 
     ~CloudProjectInfoProxy() => this.Dispose(false);
 
-    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (bA_Disposing)
+      if (disposing)
       {
         try
         {
@@ -102,7 +102,7 @@ namespace Autodesk.Revit.Proxy
       }
       else
       {
-        this.ReleaseUnmanagedResources(bA_Disposing);
+        this.ReleaseUnmanagedResources(disposing);
       }
     }
 

@@ -73,9 +73,9 @@ namespace Autodesk.Revit.Proxy.DB
 
     ~EntitlementExternalServiceUtilsProxy() => this.Dispose(false);
 
-    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (bA_Disposing)
+      if (disposing)
       {
         try
         {
@@ -88,7 +88,7 @@ namespace Autodesk.Revit.Proxy.DB
       }
       else
       {
-        this.ReleaseUnmanagedResources(bA_Disposing);
+        this.ReleaseUnmanagedResources(disposing);
       }
     }
 

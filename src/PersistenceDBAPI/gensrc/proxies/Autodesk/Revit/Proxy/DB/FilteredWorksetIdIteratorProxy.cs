@@ -54,16 +54,16 @@ namespace Autodesk.Revit.Proxy.DB
 
     ~FilteredWorksetIdIteratorProxy() => this.Dispose(false);
 
-    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (bA_Disposing)
+      if (disposing)
       {
         this.ReleaseUnmanagedResources(true);
         GC.SuppressFinalize((object) this);
       }
       else
       {
-        this.ReleaseUnmanagedResources(bA_Disposing);
+        this.ReleaseUnmanagedResources(disposing);
       }
     }
 

@@ -18,9 +18,9 @@ namespace Autodesk.Revit.Proxy.DB
     {
     }
 
-    protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool bA_Disposing)
+    protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-      if (bA_Disposing)
+      if (disposing)
       {
         try
         {
@@ -35,7 +35,7 @@ namespace Autodesk.Revit.Proxy.DB
       {
         try
         {
-          this.ReleaseUnmanagedResources(bA_Disposing);
+          this.ReleaseUnmanagedResources(disposing);
         }
         finally
         {
