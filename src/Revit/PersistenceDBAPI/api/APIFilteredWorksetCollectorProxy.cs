@@ -47,23 +47,18 @@ internal class FilteredWorksetIteratorProxy : IDisposable
 	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 
-		FilteredWorksetIterator*    pObject1, pObject2;
-
 		FilteredWorksetIterator*    pObject = m_pOwnedObject;
 		if (pObject != null)   {
 			if (disposing)   {
-				pObject2 = pObject;
-				Module.DeleteObjectAsFilteredWorksetIterator(pObject2);
-				Module.delete_(   pObject2, 16  );
+				Module.DeleteObjectAsFilteredWorksetIterator(pObject);
+				Module.delete_(   pObject, 16  );
 			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
-				FilteredWorksetIterator*   pObject4 = m_pOwnedObject;
-				Module.AddDiscardedObject(   pObject3, pObject4  );
+				DiscardedObjectsHospice*   pHospice =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(   pHospice, pObject  );
 			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
-				pObject1 = m_pOwnedObject;
-				if (   pObject1 != null  )   {
-					Module.DeleteObjectAsFilteredWorksetIterator(   pObject1  );
-					Module.delete_(   pObject1, 16  );
+				if (   pObject != null  )   {
+					Module.DeleteObjectAsFilteredWorksetIterator(   pObject  );
+					Module.delete_(   pObject, 16  );
 				}
 			}
 			m_pOwnedObject = null;
@@ -77,12 +72,12 @@ internal class FilteredWorksetIteratorProxy : IDisposable
 	{
 		FilteredWorksetIterator* pObject = m_pOwnedObject;
 		if (pObject == null)	{
-			string param1 = "Cannot access disposed object of type FilteredWorksetIterator.";
+			string message = "Cannot access disposed object of type FilteredWorksetIterator.";
 			throw new InvalidObjectExceptionProxy(
 				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 268, "Autodesk::Revit::Proxy::DB::FilteredWorksetIteratorProxy::getValidObject")
-				, param1);
+				, message);
 		}
-		return (FilteredWorksetIterator*)pObject;
+		return pObject;
 	}
 	#endregion
 
@@ -160,23 +155,18 @@ internal class FilteredWorksetCollectorProxy : IDisposable
 	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 
-		FilteredWorksetCollector*    pObject1, pObject2;
-
 		FilteredWorksetCollector*    pObject = m_pOwnedObject;
 		if (pObject != null)   {
 			if (disposing)   {
-				pObject2 = pObject;
-				Module.DeleteObjectAsFilteredWorksetCollector(   pObject2  );
-				Module.delete_(   pObject2, 56  );
+				Module.DeleteObjectAsFilteredWorksetCollector(   pObject  );
+				Module.delete_(   pObject, 56  );
 			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
-				FilteredWorksetCollector*   pObject4 = m_pOwnedObject;
-				Module.AddDiscardedObject(   pObject3, pObject4  );
+				DiscardedObjectsHospice*   pHospice =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(   pHospice, pObject  );
 			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
-				pObject1 = m_pOwnedObject;
-				if (   pObject1 != null  )   {
-					Module.DeleteObjectAsFilteredWorksetCollector(   pObject1  );
-					Module.delete_(   pObject1, 56  );
+				if (   pObject != null  )   {
+					Module.DeleteObjectAsFilteredWorksetCollector(   pObject  );
+					Module.delete_(   pObject, 56  );
 				}
 			}
 			m_pOwnedObject = null;
@@ -191,14 +181,14 @@ internal class FilteredWorksetCollectorProxy : IDisposable
 		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
-			bool vCondOp;
+			bool valid;
 			if (m_pOwnedObject != null)	{
-				vCondOp = true;
+				valid = true;
 			}     else {
-				vCondOp = m_wpRefObject.isValid(   );
+				valid = m_wpRefObject.isValid(   );
 			}
 			GC.KeepAlive(this);
-			return vCondOp;
+			return valid;
 		}
 	}
 	#endregion
@@ -207,21 +197,21 @@ internal class FilteredWorksetCollectorProxy : IDisposable
 
 	unsafe protected  FilteredWorksetCollector* getValidObject()
 	{
-		FilteredWorksetCollector*   pObject1;
+		FilteredWorksetCollector*   pValidObject;
 		FilteredWorksetCollector*   pObject = m_pOwnedObject;
 		if (pObject != null)	{
-			pObject1 = pObject;
+			pValidObject = pObject;
 		}     else {
-			pObject1 = m_wpRefObject.getValidPtr();
+			pValidObject = m_wpRefObject.getValidPtr();
 		}
-		if (pObject1 == null)	{
-			string param1 = "Cannot access disposed object of type FilteredWorksetCollector.";
+		if (pValidObject == null)	{
+			string message = "Cannot access disposed object of type FilteredWorksetCollector.";
 			throw new InvalidObjectExceptionProxy(
 				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 515, "Autodesk::Revit::Proxy::DB::FilteredWorksetCollectorProxy::getValidObject")
-				, param1);
+				, message);
 		}
 		GC.KeepAlive(this);
-		return pObject1;
+		return pValidObject;
 	}
 	#endregion
 

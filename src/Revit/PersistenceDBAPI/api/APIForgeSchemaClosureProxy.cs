@@ -43,23 +43,18 @@ internal class ForgeSchemaClosureProxy : IDisposable
 	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 
-		ForgeSchemaClosure*    pObject1, pObject2;
-
 		ForgeSchemaClosure*    pObject = m_pOwnedObject;
 		if (pObject != null)   {
 			if (disposing)   {
-				pObject2 = pObject;
-				Module.DeleteObjectAsForgeSchemaClosure(   pObject2  );
-				Module.delete_(   pObject2, 48  );
+				Module.DeleteObjectAsForgeSchemaClosure(   pObject  );
+				Module.delete_(   pObject, 48  );
 			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
-				ForgeSchemaClosure*   pObject4 = m_pOwnedObject;
-				Module.AddDiscardedObject(   pObject3, pObject4  );
+				DiscardedObjectsHospice*   pHospice =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(   pHospice, pObject  );
 			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
-				pObject1 = m_pOwnedObject;
-				if (   pObject1 != null  )   {
-					Module.DeleteObjectAsForgeSchemaClosure(   pObject1  );
-					Module.delete_(   pObject1, 48  );
+				if (   pObject != null  )   {
+					Module.DeleteObjectAsForgeSchemaClosure(   pObject  );
+					Module.delete_(   pObject, 48  );
 				}
 			}
 			m_pOwnedObject = null;
@@ -73,12 +68,12 @@ internal class ForgeSchemaClosureProxy : IDisposable
 	{
 		ForgeSchemaClosure* pObject = m_pOwnedObject;
 		if (pObject == null)	{
-			string param1 = "Cannot access disposed object of type ForgeSchemaClosure.";
+			string message = "Cannot access disposed object of type ForgeSchemaClosure.";
 			throw new InvalidObjectExceptionProxy(
 				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIForgeSchemaClosureProxy.cpp", 221, "Autodesk::Revit::Proxy::DB::ForgeSchemaClosureProxy::getValidObject")
-				, param1);
+				, message);
 		}
-		return (ForgeSchemaClosure*)pObject;
+		return pObject;
 	}
 	#endregion
 

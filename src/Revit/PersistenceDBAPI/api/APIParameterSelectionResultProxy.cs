@@ -61,23 +61,18 @@ internal class ParameterSelectionResultProxy : IDisposable
 	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 
-		ParameterSelectionResult*    pObject1, pObject2;
-
 		ParameterSelectionResult*    pObject = m_pOwnedObject;
 		if (pObject != null)   {
 			if (disposing)   {
-				pObject2 = pObject;
-				Module.DeleteObjectAsParameterSelectionResult(   pObject2  );
-				Module.delete_(   pObject2, 16  );
+				Module.DeleteObjectAsParameterSelectionResult(   pObject  );
+				Module.delete_(   pObject, 16  );
 			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
-				ParameterSelectionResult*   pObject4 = m_pOwnedObject;
-				Module.AddDiscardedObject(   pObject3, pObject4  );
+				DiscardedObjectsHospice*   pHospice =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(   pHospice, pObject  );
 			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
-				pObject1 = m_pOwnedObject;
-				if (   pObject1 != null  )   {
-					Module.DeleteObjectAsParameterSelectionResult(   pObject1  );
-					Module.delete_(   pObject1, 16  );
+				if (   pObject != null  )   {
+					Module.DeleteObjectAsParameterSelectionResult(   pObject  );
+					Module.delete_(   pObject, 16  );
 				}
 			}
 			m_pOwnedObject = null;
@@ -91,12 +86,12 @@ internal class ParameterSelectionResultProxy : IDisposable
 	{
 		ParameterSelectionResult* pObject = m_pOwnedObject;
 		if (pObject == null)	{
-			string param1 = "Cannot access disposed object of type ParameterSelectionResult.";
+			string message = "Cannot access disposed object of type ParameterSelectionResult.";
 			throw new InvalidObjectExceptionProxy(
 				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIIExternalParameterServerProxy.cpp", 119, "Autodesk::Revit::Proxy::DB::ParameterSelectionResultProxy::getValidObject")
-				, param1);
+				, message);
 		}
-		return (ParameterSelectionResult*)pObject;
+		return pObject;
 	}
 	#endregion
 

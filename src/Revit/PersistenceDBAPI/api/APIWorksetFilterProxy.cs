@@ -60,23 +60,18 @@ internal partial class WorksetFilterProxy : IDisposable
 	internal virtual    unsafe void ReleaseUnmanagedResources(   [MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 
-		WorksetFilter*    pObject1, pObject2;
-
 		WorksetFilter*    pObject = m_pOwnedObject;
 		if (pObject != null)   {
 			if (disposing)   {
-				pObject2 = pObject;
-				Module.DeleteObjectAsWorksetFilter(   pObject2  );
-				Module.delete_(   pObject2, 16  );
+				Module.DeleteObjectAsWorksetFilter(   pObject  );
+				Module.delete_(   pObject, 16  );
 			}  else  if (   Module.get_g_hospiceOfDiscardedObjects() != null  )   {
-				DiscardedObjectsHospice*   pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
-				WorksetFilter*   pObject4 = m_pOwnedObject;
-				Module.AddDiscardedObject(   pObject3, pObject4  );
+				DiscardedObjectsHospice*   pHospice =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(   pHospice, pObject  );
 			}  else  if (  Module.get_g_isApplicationTerminating()  )   {
-				pObject1 = m_pOwnedObject;
-				if (   pObject1 != null  )   {
-					Module.DeleteObjectAsWorksetFilter(   pObject1  );
-					Module.delete_(   pObject1, 16  );
+				if (   pObject != null  )   {
+					Module.DeleteObjectAsWorksetFilter(   pObject  );
+					Module.delete_(   pObject, 16  );
 				}
 			}
 			m_pOwnedObject = null;
@@ -91,14 +86,14 @@ internal partial class WorksetFilterProxy : IDisposable
 		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
-			bool vCondOp;
+			bool valid;
 			if (m_pOwnedObject != null)	{
-				vCondOp = true;
+				valid = true;
 			}     else {
-				vCondOp = m_wpRefObject.isValid(   );
+				valid = m_wpRefObject.isValid(   );
 			}
 			GC.KeepAlive(this);
-			return vCondOp;
+			return valid;
 		}
 	}
 	#endregion
@@ -107,21 +102,21 @@ internal partial class WorksetFilterProxy : IDisposable
 
 	unsafe protected  WorksetFilter* getValidObject()
 	{
-		WorksetFilter*   pObject1;
+		WorksetFilter*   pValidObject;
 		WorksetFilter*   pObject = m_pOwnedObject;
 		if (pObject != null)	{
-			pObject1 = pObject;
+			pValidObject = pObject;
 		}     else {
-			pObject1 = m_wpRefObject.getValidPtr();
+			pValidObject = m_wpRefObject.getValidPtr();
 		}
-		if (pObject1 == null)	{
-			string param1 = "Cannot access disposed object of type WorksetFilter.";
+		if (pValidObject == null)	{
+			string message = "Cannot access disposed object of type WorksetFilter.";
 			throw new InvalidObjectExceptionProxy(
 				  new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIFilteredWorksetCollectorProxy.cpp", 633, "Autodesk::Revit::Proxy::DB::WorksetFilterProxy::getValidObject")
-				, param1);
+				, message);
 		}
 		GC.KeepAlive(this);
-		return pObject1;
+		return pValidObject;
 	}
 	#endregion
 

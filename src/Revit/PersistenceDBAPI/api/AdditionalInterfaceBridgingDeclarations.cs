@@ -58,17 +58,17 @@ internal class ProjectParameterAccessProxy : IDisposable
 	{
 		if (m_pOwnedObject != null)    {
 			if (disposing)    {
-				var n = m_pOwnedObject;
-				Module.DeleteObjectAsProjectParameterAccess(   n  );
-				Module.delete_(n,56);
+				var pObject = m_pOwnedObject;
+				Module.DeleteObjectAsProjectParameterAccess(   pObject  );
+				Module.delete_(pObject,56);
 			}    else    if (   Module.get_g_hospiceOfDiscardedObjects() != null  )    {
-				var pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
-				Module.AddDiscardedObject(pObject3,m_pOwnedObject);
+				var pHospice =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(pHospice,m_pOwnedObject);
 			}    else    if (  Module.get_g_isApplicationTerminating()  )    {
 				if (m_pOwnedObject != null)    {
-					var n = m_pOwnedObject;
-					Module.DeleteObjectAsProjectParameterAccess(   n  );
-					Module.delete_(n,56);
+					var pObject = m_pOwnedObject;
+					Module.DeleteObjectAsProjectParameterAccess(   pObject  );
+					Module.delete_(pObject,56);
 				}
 			}
 			m_pOwnedObject = null;
@@ -83,14 +83,14 @@ internal class ProjectParameterAccessProxy : IDisposable
 		[return: MarshalAs(UnmanagedType.U1)]
 		get
 		{
-			bool vCondOp;
+			bool valid;
 			if (m_pOwnedObject != null)    {
-				vCondOp = true;
+				valid = true;
 			}    else    {
-				vCondOp = m_wpRefObject.isValid();
+				valid = m_wpRefObject.isValid();
 			}
 			GC.KeepAlive(this);
-			return vCondOp;
+			return valid;
 		}
 	}
 	#endregion
@@ -191,17 +191,17 @@ internal class ParameterDownloadOptionsProxy : IDisposable
 	{
 		if (m_pOwnedObject != null)    {
 			if (disposing)    {
-				var n = m_pOwnedObject;
-				Module.DeleteObjectAsParameterDownloadOptions(   n  );
-				Module.delete_(n,24);
+				var pObject = m_pOwnedObject;
+				Module.DeleteObjectAsParameterDownloadOptions(   pObject  );
+				Module.delete_(pObject,24);
 			}    else    if (   Module.get_g_hospiceOfDiscardedObjects() != null  )    {
-				var pObject3 =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
-				Module.AddDiscardedObject(pObject3,m_pOwnedObject);
+				var pHospice =   Module.GetHospiceOfDiscardedObjects(   Module.get_g_hospiceOfDiscardedObjects()  );
+				Module.AddDiscardedObject(pHospice,m_pOwnedObject);
 			}    else    if (  Module.get_g_isApplicationTerminating()  )    {
 				if (m_pOwnedObject != null)    {
-					var n = m_pOwnedObject;
-					Module.DeleteObjectAsParameterDownloadOptions(   n  );
-					Module.delete_(n,24);
+					var pObject = m_pOwnedObject;
+					Module.DeleteObjectAsParameterDownloadOptions(   pObject  );
+					Module.delete_(pObject,24);
 				}
 			}
 			m_pOwnedObject = null;
@@ -215,7 +215,7 @@ internal class ParameterDownloadOptionsProxy : IDisposable
 		if (pObject == null)    {
 			throw new InvalidObjectExceptionProxy(new FunctionIdProxy("F:\\Ship_0_1\\2027_px64\\Source\\Revit\\PersistenceDBAPI\\gensrc\\APIParameterDownloadOptionsProxy.cpp", 248, "Autodesk::Revit::Proxy::DB::ParameterDownloadOptionsProxy::getValidObject"), "Cannot access disposed object of type ParameterDownloadOptions.");
 		}
-		return (ParameterDownloadOptions*)pObject;
+		return pObject;
 	}
 	#endregion
 

@@ -47,25 +47,25 @@ internal class FilteredWorksetCollectorRef : IDisposable
 	{
 		deleteWeakPointer();
 		WeakPointerLink* pLinkProxy = (WeakPointerLink*)Module.new_(   8  );
-		bool bDeleteMemory = false;
+		bool bConstructed = false;
 		try   {
 			if (pLinkProxy != null)   {
-				ReferenceableClass*   pObject1;
+				ReferenceableClass*   pReferenceable;
 				if (pObject != null)   {
-					pObject1 =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
+					pReferenceable =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
 				}  else  {
-					pObject1 = null;
+					pReferenceable = null;
 				}
-				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pObject1  );
-				m_weakPtr = (WeakPointerLink*)pLinkProxy;
-				bDeleteMemory = true;
+				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pReferenceable  );
+				m_weakPtr = pLinkProxy;
+				bConstructed = true;
 			}  else  {
 				m_weakPtr = null;
-				bDeleteMemory = true;
+				bConstructed = true;
 			}
 		}
 		finally   {
-			if (!bDeleteMemory)   {
+			if (!bConstructed)   {
 				Module.delete_(   pLinkProxy, 8  );
 			}
 		}
@@ -171,24 +171,24 @@ internal class WorksetFilterRef : IDisposable
 	{
 		deleteWeakPointer();
 		WorksetFilterLink* pLinkProxy = (WorksetFilterLink*)Module.new_(   8  );
-		bool bDeleteMemory = false;
+		bool bConstructed = false;
 		try   {
 			if (pLinkProxy != null)   {
-				ReferenceableClass*   pObject1;
+				ReferenceableClass*   pReferenceable;
 				if (pObject != null)   {
-					pObject1 =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
+					pReferenceable =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
 				}  else  {
-					pObject1 = null;
+					pReferenceable = null;
 				}
-				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pObject1  );
+				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pReferenceable  );
 				m_weakPtr = pLinkProxy;
 			}  else  {
 				m_weakPtr = null;
 			}
-			bDeleteMemory = true;
+			bConstructed = true;
 		}
 		finally   {
-			if (!bDeleteMemory)   {
+			if (!bConstructed)   {
 				Module.delete_(   pLinkProxy, 8  );
 			}
 		}
@@ -292,24 +292,24 @@ internal class ProjectParameterAccessRef : IDisposable
 	{
 		deleteWeakPointer();
 		ProjectParameterLink* pLinkProxy = (ProjectParameterLink*)Module.new_(   8  );
-		bool bDeleteMemory = false;
+		bool bConstructed = false;
 		try   {
 			if (pLinkProxy != null)   {
-				ReferenceableClass*   pObject1;
+				ReferenceableClass*   pReferenceable;
 				if (pObject != null)   {
-					pObject1 =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
+					pReferenceable =   Module.toReferenceable(   (ReferenceableClass*)pObject  );
 				}  else  {
-					pObject1 = null;
+					pReferenceable = null;
 				}
-				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pObject1  );
+				Module.constructProxyLink(   (ProxyLink*)pLinkProxy, pReferenceable  );
 				m_weakPtr = pLinkProxy;
 			}  else  {
 				m_weakPtr = null;
 			}
-			bDeleteMemory = true;
+			bConstructed = true;
 		}
 		finally   {
-			if (!bDeleteMemory)   {
+			if (!bConstructed)   {
 				Module.delete_(   pLinkProxy, 8  );
 			}
 		}
