@@ -11,7 +11,7 @@ namespace Autodesk.Revit
     {
       this.deleteWeakPointer();
       global::Autodesk.Revit.CloudProjectInfoHandle* target = (global::Autodesk.Revit.CloudProjectInfoHandle*) global::Module.new_(8UL);
-      bool flag = false;
+      bool constructed = false;
       global::Autodesk.Revit.CloudProjectInfoHandle* weakPtr;
       try
       {
@@ -23,11 +23,11 @@ namespace Autodesk.Revit
         }
         else
           weakPtr = null;
-        flag = true;
+        constructed = true;
       }
       finally
       {
-        if (!flag)
+        if (!constructed)
           global::Module.delete_((void*) target, 8UL);
       }
       this.m_weakPtr = weakPtr;
@@ -44,9 +44,9 @@ namespace Autodesk.Revit
 
     internal unsafe bool isValid()
     {
-      bool flag = this.m_weakPtr != null && global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr) != null;
+      bool valid = this.m_weakPtr != null && global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr) != null;
       GC.KeepAlive((object) this);
-      return flag;
+      return valid;
     }
 
     private unsafe void deleteWeakPointer()
@@ -56,7 +56,7 @@ namespace Autodesk.Revit
         global::Autodesk.Revit.CloudProjectInfoHandle* m_weakPtr = this.m_weakPtr;
         if (m_weakPtr == null)
           return;
-        void* pObject = global::Module.deleteWeakPointer(m_weakPtr, 1U);
+        global::Module.deleteWeakPointer(m_weakPtr, 1U);
       }
       finally
       {

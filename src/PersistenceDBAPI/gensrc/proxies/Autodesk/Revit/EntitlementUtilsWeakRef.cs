@@ -17,9 +17,9 @@ namespace Autodesk.Revit
 
     internal unsafe bool isValid()
     {
-      bool flag = this.m_weakPtr != null && global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr) != null;
+      bool valid = this.m_weakPtr != null && global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr) != null;
       GC.KeepAlive((object) this);
-      return flag;
+      return valid;
     }
 
     private unsafe void deleteWeakPointer()
@@ -29,7 +29,7 @@ namespace Autodesk.Revit
         global::Autodesk.Revit.EntitlementUtilsHandle* m_weakPtr = this.m_weakPtr;
         if (m_weakPtr == null)
           return;
-        void* pObject = global::Module.deleteWeakPointer(m_weakPtr, 1U);
+        global::Module.deleteWeakPointer(m_weakPtr, 1U);
       }
       finally
       {

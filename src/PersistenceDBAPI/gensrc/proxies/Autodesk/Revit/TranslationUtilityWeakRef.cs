@@ -17,9 +17,9 @@ namespace Autodesk.Revit
 
     internal unsafe bool isValid()
     {
-      bool flag = this.m_weakPtr != null && global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr) != null;
+      bool valid = this.m_weakPtr != null && global::Module.getProxyLinkClient((global::ProxyLink*) this.m_weakPtr) != null;
       GC.KeepAlive((object) this);
-      return flag;
+      return valid;
     }
 
     private unsafe void deleteWeakPointer()
@@ -29,7 +29,7 @@ namespace Autodesk.Revit
         global::Autodesk.Revit.TranslationUtilityHandle* m_weakPtr = this.m_weakPtr;
         if (m_weakPtr == null)
           return;
-        void* pObject = global::Module.deleteWeakPointer(m_weakPtr, 1U);
+        global::Module.deleteWeakPointer(m_weakPtr, 1U);
       }
       finally
       {
@@ -107,9 +107,9 @@ namespace Autodesk.Revit.Proxy.DB
     {
       [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] get
       {
-        bool flag = (IntPtr) this.m_pOwnedObject != IntPtr.Zero || this.m_wpRefObject.isValid();
+        bool valid = this.m_pOwnedObject != null || this.m_wpRefObject.isValid();
         GC.KeepAlive((object) this);
-        return flag;
+        return valid;
       }
     }
 

@@ -63,9 +63,9 @@ namespace Autodesk.Revit.Proxy
     {
       [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] get
       {
-        bool flag = (IntPtr) this.m_pOwnedObject != IntPtr.Zero || this.m_wpRefObject.isValid();
+        bool valid = this.m_pOwnedObject != null || this.m_wpRefObject.isValid();
         GC.KeepAlive((object) this);
-        return flag;
+        return valid;
       }
     }
 

@@ -12,6 +12,6 @@ namespace Autodesk.Revit.Proxy.DB
 
     public static void create() => global::Autodesk.Revit.Proxy.DB.ICloudModelUIServerBridgeCreator.s_bridgeCreator = new global::Autodesk.Revit.Proxy.DB.ICloudModelUIServerBridgeCreator();
 
-    private ICloudModelUIServerBridgeCreator() => global::MapOfBridgeCreators.add(typeof (global::Autodesk.Revit.Proxy.DB.ICloudModelUIServerBase), (global::InterfaceBridgeCreator) this);
+    private ICloudModelUIServerBridgeCreator() => global::MapOfBridgeCreators.add(typeof (global::Autodesk.Revit.Proxy.DB.ICloudModelUIServerBase), this);
   }
 }

@@ -6,6 +6,6 @@ namespace Autodesk.Revit.Proxy.DB
 
     public static void create() => global::Autodesk.Revit.Proxy.DB.IEntitlementExternalServerBridgeCreator.s_bridgeCreator = new global::Autodesk.Revit.Proxy.DB.IEntitlementExternalServerBridgeCreator();
 
-    private IEntitlementExternalServerBridgeCreator() => global::MapOfBridgeCreators.add(typeof (global::Autodesk.Revit.Proxy.DB.IEntitlementExternalServerBase), (global::InterfaceBridgeCreator) this);
+    private IEntitlementExternalServerBridgeCreator() => global::MapOfBridgeCreators.add(typeof (global::Autodesk.Revit.Proxy.DB.IEntitlementExternalServerBase), this);
   }
 }

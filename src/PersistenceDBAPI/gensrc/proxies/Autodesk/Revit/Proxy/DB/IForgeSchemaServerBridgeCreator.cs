@@ -6,6 +6,6 @@ namespace Autodesk.Revit.Proxy.DB
 
     public static void create() => global::Autodesk.Revit.Proxy.DB.IForgeSchemaServerBridgeCreator.s_bridgeCreator = new global::Autodesk.Revit.Proxy.DB.IForgeSchemaServerBridgeCreator();
 
-    private IForgeSchemaServerBridgeCreator() => global::MapOfBridgeCreators.add(typeof (global::Autodesk.Revit.Proxy.DB.IForgeSchemaServerBase), (global::InterfaceBridgeCreator) this);
+    private IForgeSchemaServerBridgeCreator() => global::MapOfBridgeCreators.add(typeof (global::Autodesk.Revit.Proxy.DB.IForgeSchemaServerBase), this);
   }
 }
